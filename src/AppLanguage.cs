@@ -1,0 +1,11 @@
+namespace AutoShutdown.Models
+{
+    /// <summary>
+    /// Arayüzün gösterildiği dil.
+    /// </summary>
+    public enum AppLanguage
+    {
+        Turkish,
+        English
+    }
+}
