@@ -11,8 +11,6 @@ namespace AutoShutdown.UI.Tests
         public void TrayIconComesFromTheResourceUnlessAFileStandsBesideTheBinary()
         {
             string diskPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tray.ico");
-            File.Delete(diskPath);
-
             Icon embedded = AppAssets.GetTrayIcon();
             Assert.NotSame(SystemIcons.Application, embedded);
             Assert.Equal(32, embedded.Width);
