@@ -25,6 +25,9 @@ namespace AutoShutdown.UI
         private List<object> _tags;
         private int _selectedIndex;
         
+        private Window _hostWindow;
+        private System.Windows.Input.MouseButtonEventHandler _hostMouseDown;
+        
         /// <summary>
         /// Raised by every valid SelectedIndex assignment, even when the index is unchanged. It is
         /// not raised when AddItem auto-selects the first item.
@@ -67,12 +70,13 @@ namespace AutoShutdown.UI
             BuildUI();
             // The popup has StaysOpen = true, so it never closes itself on outside clicks; this
             // window-level preview handler does that. It needs the hosting window, which is only
-            // available once the control is loaded.
+            // available once the control is loaded, and is removed again on unload.
             this.Loaded += (s, e) => {
                 Window w = Window.GetWindow(this);
                 if (w != null)
                 {
-                    w.PreviewMouseDown += (ws, we) => {
+                    _hostWindow = w;
+                    w.PreviewMouseDown += _hostMouseDown = (ws, we) => {
                         if (_popup != null && _popup.IsOpen)
                         {
                             Point p1 = we.GetPosition(_boxBorder);
@@ -91,6 +95,10 @@ namespace AutoShutdown.UI
                         }
                     };
                 }
+            };
+            this.Unloaded += (s, e) => {
+                if (_hostWindow != null) _hostWindow.PreviewMouseDown -= _hostMouseDown;
+                _hostWindow = null;
             };
         }
         
