@@ -359,7 +359,7 @@ namespace AutoShutdown.UI
 
             // MaxWidth with wrapping keeps a long translated label from pushing the row past the
             // fixed window width.
-            var suluCountdownLabel = new TextBlock
+            var countdownLabel = new TextBlock
             {
                 Text = LanguageService.WarningCountdownLabel,
                 FontSize = 12.0,
@@ -369,7 +369,7 @@ namespace AutoShutdown.UI
                 TextWrapping = TextWrapping.Wrap,
                 MaxWidth = 280
             };
-            countdownLine.Children.Add(suluCountdownLabel);
+            countdownLine.Children.Add(countdownLabel);
 
             textPanel.Children.Add(countdownLine);
 
